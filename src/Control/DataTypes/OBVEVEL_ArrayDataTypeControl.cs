@@ -81,18 +81,18 @@ namespace BradeVel.Drivers.OBVEVEL.TagData.Control.DataTypes
             }
         }
 
-        protected Control ControlGet(string strName)
+        protected System.Windows.Forms.Control ControlGet(string strName)
         {
             return ControlGetHelper(Controls, strName);
         }
 
-        protected Control ControlGetHelper(ControlCollection ctls, string strName)
+        protected System.Windows.Forms.Control ControlGetHelper(ControlCollection ctls, string strName)
         {
             for (int i = 0; i < ctls.Count; i++)
             {
                 // Depth-first search that checks children before the parent, so a nested match is
                 // returned before an outer control with the same name.
-                Control ctl = ControlGetHelper(ctls[i].Controls, strName);
+                System.Windows.Forms.Control ctl = ControlGetHelper(ctls[i].Controls, strName);
                 if (ctl != null)
                 {
                     return ctl;
