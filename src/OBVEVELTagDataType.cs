@@ -260,8 +260,8 @@ namespace BradeVel.Drivers.OBVEVEL.TagData
 
             switch (id)
             {
-                // USINT is given 0 to 65535 here, not the 8-bit range that BYTE gets below.
-                case BaseClasses.EditDriver.Def.TypeID.ID_USINT:  MinLowRange = 0; MaxHighRange = 65535; break;
+                // USINT is 8 bit, the same range that BYTE gets below.
+                case BaseClasses.EditDriver.Def.TypeID.ID_USINT:  MinLowRange = 0; MaxHighRange = 255; break;
                 case BaseClasses.EditDriver.Def.TypeID.ID_BYTE:  MinLowRange = 0; MaxHighRange = 0xff; break;
                 // UDINT covers the full 32-bit unsigned range, 0 to 4294967295.
                 case BaseClasses.EditDriver.Def.TypeID.ID_UDINT: MinLowRange = 0; MaxHighRange = 0xffffffff; break;
