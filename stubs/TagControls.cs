@@ -282,6 +282,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
             _TagAddress.Dock = DockStyle.Fill;
             m_Split.Panel1.Controls.Add(_TagList);
             m_Split.Panel2.Controls.Add(_TagAddress);
+            m_Split.SplitterDistance = 400;
             _TagAddress.Initialize(TagData.TagFile);
             ShowEditTag(null);
         }

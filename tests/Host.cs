@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 
@@ -21,6 +22,28 @@ static class Host
 
     public static object Call(object owner, string name, params object[] args)
     {
-        return owner.GetType().GetMethod(name, All).Invoke(owner, args);
+        Type type = owner.GetType();
+        while (type.GetMethod(name, All | BindingFlags.DeclaredOnly) == null) type = type.BaseType;
+        return type.GetMethod(name, All | BindingFlags.DeclaredOnly).Invoke(owner, args);
+    }
+}
+
+static class Dialogs
+{
+    /// <summary>Runs open, which shows a modal dialog, and answers the dialog once it is up.</summary>
+    public static void Answer(Action open, Action<System.Windows.Forms.Form> answer)
+    {
+        using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                System.Windows.Forms.Form dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().LastOrDefault(form => form.Modal);
+                if (dialog == null) return;
+                timer.Stop();
+                answer(dialog);
+            };
+            timer.Start();
+            open();
+        }
     }
 }
