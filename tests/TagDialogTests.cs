@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using BradeVel.BaseClasses.EditDriver;
 using BradeVel.BaseClasses.EditDriver.TagData;
+using BradeVel.BaseClasses.EditDriver.TagData.Control;
 using BradeVel.Drivers;
 using BradeVel.Drivers.OBVEVEL.TagData;
 using BradeVel.Drivers.OBVEVEL.TagData.Form;
@@ -118,5 +119,108 @@ public class TagDialogTests : System.IDisposable
             Host.Field<RadioButton>(control, import ? "_ImportRadio" : "_ExportRadio").Checked = true;
             Host.Field<Button>(dialog, "_OKBtn").PerformClick();
         });
+    }
+
+    /// <summary>The address tree of a tag of the given type: indented "name|type|address" rows.</summary>
+    string[] Tree(string type, string[] lines, int limit = 10000)
+    {
+        Assert.Empty(TagDataTests.Load(m_File, lines.Concat(new[] { "TAG,T," + type }).ToArray()));
+        object address = Host.Field<object>(m_Main, "_TagAddress");
+        address.GetType().GetField("ItemLimit").SetValue(address, limit);
+        Host.Call(Host.Field<object>(m_Main, "_TagList"), "RefreshView");
+        TagView.Items[TagView.Items.Count - 1].Selected = true;
+        return Host.Field<ListView>(address, "TreeListViewObj").Items.Cast<ListViewItem>()
+            .Select(item => new string(' ', item.IndentCount) + string.Join("|", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(sub => sub.Text))).ToArray();
+    }
+
+    [Fact]
+    public void AddressTreeListsEveryArrayElement()
+    {
+        Assert.Equal(new[] { "T|Grid|+0", " [0,0]|INT|+0", " [0,1]|INT|+16", " [0,2]|INT|+32", " [1,0]|INT|+48", " [1,1]|INT|+64", " [1,2]|INT|+80" },
+            Tree("Grid", new[] { "TYPE,Grid,ARRAY,INT,0..1,0..2" }));
+    }
+
+    [Fact]
+    public void AddressTreeExpandsStructureElements()
+    {
+        Assert.Equal(new[] { "T|Motors|+0", " [1]|Motor|+0", "  Run|BOOL|+0", "  Count|INT|+1", " [2]|Motor|+17", "  Run|BOOL|+17", "  Count|INT|+18" },
+            Tree("Motors", new[] { "TYPE,Motor,STRUCT,Run:BOOL,Count:INT", "TYPE,Motors,ARRAY,Motor,1..2" }));
+    }
+
+    [Fact]
+    public void AddressTreeWalksThreeDimensionsOnce()
+    {
+        string[] rows = Tree("Cube", new[] { "TYPE,Cube,ARRAY,BOOL,0..1,-1..0,5..7" }).Skip(1).Select(row => row.Split('|')[0].Trim()).ToArray();
+        Assert.Equal(12, rows.Distinct().Count());
+        Assert.Equal(new[] { "[0,-1,5]", "[0,-1,6]", "[0,-1,7]", "[0,0,5]" }, rows.Take(4));
+        Assert.Equal("[1,0,7]", rows.Last());
+    }
+
+    [Fact]
+    public void AddressTreeStopsAtTheItemLimit()
+    {
+        Assert.Equal(4, Tree("Grid", new[] { "TYPE,Grid,ARRAY,INT,0..1,0..2" }, 4).Length);
+    }
+
+    [Theory]
+    [InlineData(900, 270)]
+    [InlineData(300, 150)]
+    public void AddressColumnsShareTheWidth(int width, int size)
+    {
+        object address = Host.Field<object>(m_Main, "_TagAddress");
+        ListView tree = Host.Field<ListView>(address, "TreeListViewObj");
+        tree.Dock = DockStyle.None;
+        tree.Width = width;
+        Host.Call(address, "InitializeTreeListView");
+        Assert.Equal(new[] { "Tag / element", "Type", "Address" }, tree.Columns.Cast<ColumnHeader>().Select(column => column.Text));
+        Assert.Equal(new[] { size, size, size + 30 }, tree.Columns.Cast<ColumnHeader>().Select(column => column.Width));
+    }
+
+    /// <summary>Fills the new array type dialog and presses OK; the code the type got.</summary>
+    uint NewArrayType(string name, params decimal[] bounds)
+    {
+        uint code = 0;
+        Dialogs.Answer(() => Host.Call(m_Main, "ShowNewArrayType"), dialog =>
+        {
+            object edit = dialog.Controls.OfType<EditDataTypeControl>().Single();
+            object array = Host.Field<object>(edit, "_ArrayControl");
+            DataGridView grid = Host.Field<DataGridView>(array, "dgvArrayScale");
+            Host.Field<TextBox>(edit, "_NameTxt").Text = name;
+            Host.Field<ComboBox>(edit, "_BaseTypeList").SelectedItem = "INT";
+            for (int i = 0; i < bounds.Length; i += 2)
+            {
+                Assert.True((bool)Host.Call(array, "AddDimension"));
+                grid.Rows[i / 2].SetValues(bounds[i], bounds[i + 1]);
+            }
+            Host.Field<Button>(dialog, "_OKBtn").PerformClick();
+            code = m_Messages.Count == 0 ? 0 : uint.Parse(m_Messages.Last().Split(' ').Last());
+            if (code != 0) dialog.DialogResult = DialogResult.Cancel;
+        });
+        return code;
+    }
+
+    [Fact]
+    public void ArrayGridTakesThreeDimensionsOverTheInt32Range()
+    {
+        Assert.Equal(0u, NewArrayType("Temps", -2147483648m, 2147483647m, 0, 1, -3, -1));
+        ArrayInfo array = (ArrayInfo)m_File.GetDataType("Temps").SubInfo;
+        Assert.Equal(new long[] { -2147483648, 2147483647, 0, 1, -3, -1 }, array.DimensionList.Cast<ArrayInfo.DimensionInfo>().SelectMany(dinfo => new[] { dinfo.LowerBound, dinfo.UpperBound }));
+        Dialogs.Answer(() => Host.Call(m_Main, "ShowNewArrayType"), dialog =>
+        {
+            object array3 = Host.Field<object>(dialog.Controls.OfType<EditDataTypeControl>().Single(), "_ArrayControl");
+            Assert.Equal(new[] { true, true, true, false }, Enumerable.Range(0, 4).Select(i => (bool)Host.Call(array3, "AddDimension")));
+            DataGridViewCell cell = Host.Field<DataGridView>(array3, "dgvArrayScale").Rows[0].Cells[1];
+            Assert.Equal(2147483647m, cell.ParseFormattedValue("3000000000", cell.InheritedStyle, null, null));
+            Assert.Equal(-2147483648m, cell.ParseFormattedValue("-2147483648", cell.InheritedStyle, null, null));
+            dialog.DialogResult = DialogResult.Cancel;
+        });
+        Assert.Contains("Temps", Host.Field<ComboBox>(Host.Field<object>(m_Main, "_EditTag"), "_DataTypeList").Items.Cast<string>());
+    }
+
+    [Fact]
+    public void ArrayTypeWithoutDimensionsIsRefused()
+    {
+        Assert.Equal(25u, NewArrayType("None"));
+        Assert.Null(m_File.GetDataType("None"));
     }
 }
