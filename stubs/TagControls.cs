@@ -249,6 +249,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
             AddButton("New array type...", (s, e) => ShowNewArrayType());
             Controls.AddRange(new WinControl[] { m_Split, m_EditPanel, m_Buttons });
             Size = new Size(800, 460);
+            m_Split.SplitterDistance = 400;
         }
 
         private void AddButton(string text, EventHandler click)
@@ -282,7 +283,6 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
             _TagAddress.Dock = DockStyle.Fill;
             m_Split.Panel1.Controls.Add(_TagList);
             m_Split.Panel2.Controls.Add(_TagAddress);
-            m_Split.SplitterDistance = 400;
             _TagAddress.Initialize(TagData.TagFile);
             ShowEditTag(null);
         }
