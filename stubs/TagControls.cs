@@ -481,12 +481,11 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
         public TagFile TagFileObj;
         /// <summary>The most rows a tree gets.</summary>
         public int ItemLimit = 10000;
-        protected readonly uint m_DriverID;
         private int m_ItemCount;
 
+        /// <summary>DriverID names the driver whose tags are shown; the stand-in has one driver.</summary>
         public TagAddressControl(uint DriverID)
         {
-            m_DriverID = DriverID;
             Controls.Add(TreeListViewObj);
         }
 
