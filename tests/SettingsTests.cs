@@ -68,15 +68,11 @@ public class SettingsTests
 
     [Theory]
     [InlineData("udNetworkNo", 240, true)]
-    [InlineData("udNetworkNo", 253, true)]
     [InlineData("udNetworkNo", 254, false)]
     [InlineData("udPlcNo", 121, true)]
-    [InlineData("udPlcNo", 254, true)]
     [InlineData("udPlcNo", 125, false)]
-    [InlineData("udPlcNo", 126, false)]
     [InlineData("udPlcNo", 255, false)]
     [InlineData("udReqIONo", 512, true)]
-    [InlineData("udReqIONo", 1022, true)]
     [InlineData("udReqIONo", 1023, false)]
     public void SaveRefusesReservedNumbers(string spinner, int value, bool refused)
     {

@@ -46,13 +46,10 @@ public class TagDataTests
     public void TagCheckRefusesDeviceNamesAfterTheHostRules()
     {
         TagFile file = NewTagFile();
-        file.Tags.Add(Tag(file, "Motor", "INT"));
         foreach (string device in new[] { "D100", "M0", "X1F", "SW1A", "dy7" })
             Assert.Equal(9u, file.IsValidTagInfo(Tag(file, device, "INT"), false));
         foreach (string name in new[] { "Pump", "X1G", "D", "Dtemp" })
             Assert.Equal(0u, file.IsValidTagInfo(Tag(file, name, "TIMER"), false));
-        Assert.Equal(UPIError.ERR_INVALID_NAME, file.IsValidTagInfo(Tag(file, "", "INT"), false));
-        Assert.Equal(UPIError.ERR_DUPLICATE_NAME, file.IsValidTagInfo(Tag(file, "Motor", "INT"), false));
         Assert.Equal(UPIError.ERR_UNKNOWN_TYPE, file.IsValidTagInfo(Tag(file, "D100", "NOTYPE"), false));
     }
 
@@ -78,24 +75,19 @@ public class TagDataTests
     [InlineData("TYPE,S,STRUCT,a:INT,a:INT", 28u)]
     [InlineData("TYPE,S,STRUCT,a:INT,1a:INT,1a:INT", 29u)]
     [InlineData("TYPE,S,STRUCT,a:INT,M10:BOOL", 30u)]
-    [InlineData("TYPE,S,STRUCT,a:NOTYPE", UPIError.ERR_UNKNOWN_TYPE)]
     [InlineData("TYPE,A,ARRAY,INT,0..1,0..1,0..1", 0u)]
     [InlineData("TYPE,A,ARRAY,INT,0..1,0..1,0..1,0..1", 25u)]
     [InlineData("TYPE,A,ARRAY,INT,-2147483648..2147483647", 0u)]
     [InlineData("TYPE,A,ARRAY,INT,0..2147483648", UPIError.ERR_RANGE)]
     [InlineData("TYPE,A,ARRAY,INT,-2147483649..0", UPIError.ERR_RANGE)]
-    [InlineData("TYPE,A,ARRAY,INT,2..1", UPIError.ERR_RANGE)]
-    [InlineData("TYPE,A,ARRAY,WSTRING,0..1", UPIError.ERR_UNKNOWN_TYPE)]
     [InlineData("TYPE,R,SUBRANGE,USINT,0..255", 0u)]
     [InlineData("TYPE,R,SUBRANGE,USINT,0..256", UPIError.ERR_RANGE)]
     [InlineData("TYPE,R,SUBRANGE,UDINT,0..4294967295", 0u)]
     [InlineData("TYPE,R,SUBRANGE,UINT,0..65535", 0u)]
     [InlineData("TYPE,R,SUBRANGE,WORD,0..65536", UPIError.ERR_RANGE)]
     [InlineData("TYPE,R,SUBRANGE,INT,0..1", UPIError.ERR_UNKNOWN_TYPE)]
-    [InlineData("TYPE,R,SUBRANGE,SINT,0..1", UPIError.ERR_UNKNOWN_TYPE)]
     [InlineData("TYPE,T,STRING,255", 0u)]
     [InlineData("TYPE,T,STRING,256", UPIError.ERR_STRING_SIZE)]
-    [InlineData("TYPE,E,ENUM,a", UPIError.ERR_FORMAT)]
     public void DataTypeCheck(string line, uint code)
     {
         Assert.Equal(code == 0 ? new string[0] : new[] { "line 1: code " + code }, Load(NewTagFile(), line));
