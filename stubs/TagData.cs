@@ -421,8 +421,9 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
                 {
                     SubRangeInfo range = (SubRangeInfo)type.SubInfo;
                     range.BaseTypeName = field[3];
-                    range.LowerRange = decimal.Parse(Bounds(field[4])[0]);
-                    range.UpperRange = decimal.Parse(Bounds(field[4])[1]);
+                    string[] bounds = Bounds(field[4]);
+                    range.LowerRange = decimal.Parse(bounds[0]);
+                    range.UpperRange = decimal.Parse(bounds[1]);
                 }
             }
             catch (SystemException) { return null; }
