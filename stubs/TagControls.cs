@@ -361,7 +361,6 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.DataTypes
     /// <summary>How ArrayDataTypeControl classes a data type's kind.</summary>
     public enum DataTypesEnum : uint
     {
-        SYSTEM_DEFINED = TagDataType.TypeID.ID_ARRAY,
         USER_DEFINED = TagDataType.TypeID.ID_STRUCT,
     }
 

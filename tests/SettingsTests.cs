@@ -29,6 +29,7 @@ public class SettingsTests
         MachineLANControl control = new MachineLANControl();
         ComboBox codes = Get<ComboBox>(control, "cbxComDataCode");
         ComboBox series = Get<ComboBox>(control, "cbPlcSeries");
+        series.SelectedIndex = 1;
         Assert.Equal(new object[] { "Binary code", "ASCII code", "Binary code, 4E frame" }, new object[] { codes.Items[0], codes.Items[1], codes.Items[2] });
         codes.SelectedIndex = 2;
         series.SelectedIndex = 0;
@@ -113,6 +114,11 @@ public class SettingsTests
         Assert.Equal(0u, control.DoDataExchange(true));
         Assert.Equal("keepme", control.m_api[Node + "password"]);
         Assert.Equal("0", control.m_api[Node + "reqstationno"]);
+        // An enabled password is not loaded in summary mode, so it is not checked either.
+        control = new MachineLANControl { m_IsSummary = true };
+        control.m_api[Node + "passenable"] = "1";
+        control.DoDataExchange(false);
+        Assert.Equal(0u, control.DoDataExchange(true));
     }
 
     [Theory]

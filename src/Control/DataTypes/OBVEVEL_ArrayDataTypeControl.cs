@@ -112,10 +112,9 @@ namespace BradeVel.Drivers.OBVEVEL.TagData.Control.DataTypes
             {
                 return false;
             }
-            if (type.Type == (uint)DataTypesEnum.SYSTEM_DEFINED)
+            if (type.Type == (uint)TagDataType.TypeID.ID_ARRAY)
             {
-                // A system-defined type is treated as an array here and followed through its base
-                // type name.
+                // An array is followed through its base type name.
                 return ContainsStructure((TagFile.GetDataType((type.SubInfo as ArrayInfo).BaseTypeName)));
             }
 

@@ -83,9 +83,9 @@ namespace BradeVel.Drivers.OBVEVEL
             cbxComDataCode.Items.RemoveAt(1);
             cbxComDataCode.Items.RemoveAt(0);
             cbxComDataCode.Items.Add(resources.GetString("cbxComDataCode.Items"));
-            // Series index 0 gets one extra code and any other index gets two. This matches the
-            // series change handler below.
-            if (cbPlcSeries.SelectedIndex == 0)
+            // Series index 1 gets two extra codes and any other index, or none, gets one. This
+            // matches the series change handler below.
+            if (cbPlcSeries.SelectedIndex != 1)
             {
                 cbxComDataCode.Items.Add(resources.GetString("cbxComDataCode.Items1"));
             }
@@ -475,9 +475,10 @@ namespace BradeVel.Drivers.OBVEVEL
                     new string[] { "0", "1" });
             }
             DDX_Check(bSave, chEnablePassword, String.Format("[node],{0}", "passenable"));
-            // The password is checked only when enabled. A failure switches to the password tab
-            // and returns 0xffff, so nothing after this point is written.
-            if (bSave && chEnablePassword.Checked) {
+            // The password is checked only when enabled and exchanged, so not in summary mode. A
+            // failure switches to the password tab and returns 0xffff, so nothing after this point
+            // is written.
+            if (bSave && chEnablePassword.Checked && !m_IsSummary) {
                 if (!PasswordValidation()) {
                     // Move to the Remote Password Tab
                     tabControlMachineLANControl.SelectedTab = tpRemotePassword;
@@ -611,8 +612,6 @@ namespace BradeVel.Drivers.OBVEVEL
                 cbxComDataCode.Items.RemoveAt(2);
             }
             cbxComDataCode.Items.RemoveAt(1);
-            // This checks index 1 where the constructor checks index 0. They agree only while the
-            // series list has two entries.
             if (cbPlcSeries.SelectedIndex == 1) {
                 cbxComDataCode.Items.Add(resources.GetString("cbxComDataCode.Items2"));
                 cbxComDataCode.Items.Add(resources.GetString("cbxComDataCode.Items3"));
