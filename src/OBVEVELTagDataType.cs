@@ -78,7 +78,7 @@ namespace BradeVel.Drivers.OBVEVEL.TagData
         {
             // These are the type kinds the driver lets users build themselves, apart from the
             // basic types above.
-            bool isUserDefiend = false;
+            bool isUserDefined = false;
             switch (typename)
             {
                 case "STRING":
@@ -88,10 +88,10 @@ namespace BradeVel.Drivers.OBVEVEL.TagData
                 case "POINTER":
                 case "ALIAS":
                 case "SUBRANGE":
-                    isUserDefiend = true;
+                    isUserDefined = true;
                     break;
             }
-            return isUserDefiend;
+            return isUserDefined;
         }
         /// <summary>
         /// A new Structure Object

@@ -37,7 +37,7 @@ namespace BradeVel.Drivers.OBVEVEL.TagData.Control.VirtualMode
         {
             // Each call walks one dimension. Inner dimensions recurse, and only the last dimension
             // adds tree items.
-            ArrayInfo.DimensionInfo _nextdinfo = (ArrayInfo.DimensionInfo)DataArrayInfo.DimensionList[CurrentDimensionPos];
+            ArrayInfo.DimensionInfo _currentdinfo = (ArrayInfo.DimensionInfo)DataArrayInfo.DimensionList[CurrentDimensionPos];
 
             int _nextpos = CurrentDimensionPos + 1;
 
@@ -47,7 +47,7 @@ namespace BradeVel.Drivers.OBVEVEL.TagData.Control.VirtualMode
             // Base data Type
             if (!GetBaseTypeForPointerAlias(DataArrayInfo.BaseType, ref BaseTagType)) return false;
 
-            for (long i = _nextdinfo.LowerBound; i <= _nextdinfo.UpperBound; i++)
+            for (long i = _currentdinfo.LowerBound; i <= _currentdinfo.UpperBound; i++)
             {
                 // Once any call fails to add an item, OverLimit stops every loop in the recursion.
                 if (OverLimit == true) return false;
@@ -89,7 +89,7 @@ namespace BradeVel.Drivers.OBVEVEL.TagData.Control.VirtualMode
                 // UpperBound. This leaves the index ready for the next pass of the outer
                 // dimension.
                 EachCurrentNum[CurrentDimensionPos]++;
-                if (_nextdinfo.UpperBound < EachCurrentNum[CurrentDimensionPos]) EachCurrentNum[CurrentDimensionPos] = (int)_nextdinfo.LowerBound;
+                if (_currentdinfo.UpperBound < EachCurrentNum[CurrentDimensionPos]) EachCurrentNum[CurrentDimensionPos] = (int)_currentdinfo.LowerBound;
             }
 
             return true;

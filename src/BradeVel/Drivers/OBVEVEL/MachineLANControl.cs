@@ -525,15 +525,15 @@ namespace BradeVel.Drivers.OBVEVEL
 
                 bool bHaveError = false;
                 Control cc = sender as Control;
-                decimal oldValue = 0;
+                decimal newValue = 0;
                 try {
                     // Text that will not parse is reported as a range error, and the stored value
                     // is restored.
-                    oldValue = Decimal.Parse(cc.Text);
+                    newValue = Decimal.Parse(cc.Text);
                 } catch {
                     bHaveError = true;
                 }
-                return CheckRange(cc, oldValue, bHaveError);
+                return CheckRange(cc, newValue, bHaveError);
             } else {
                 return base.EventLeaveSpin (sender);
             }
