@@ -17,8 +17,8 @@ namespace BradeVel.Drivers.OBVEVEL.TagData.Control.DataTypes
         /// Lower and upper bounds both span the full Int32 range, so negative lower bounds are
         /// allowed.
         /// </summary>
-        private const int OBVEVEL_ARRAY_MIN_BOUNDS_VALUE = -2147483648;
-        private const int OBVEVEL_ARRAY_MAX_BOUNDS_VALUE = 2147483647;
+        private const int OBVEVEL_ARRAY_MIN_BOUNDS_VALUE = int.MinValue;
+        private const int OBVEVEL_ARRAY_MAX_BOUNDS_VALUE = int.MaxValue;
         private IContainer components;
 
         protected override void Dispose(bool disposing)

@@ -83,9 +83,9 @@ namespace BradeVel.Drivers.OBVEVEL
             cbxComDataCode.Items.RemoveAt(1);
             cbxComDataCode.Items.RemoveAt(0);
             cbxComDataCode.Items.Add(resources.GetString("cbxComDataCode.Items"));
-            // Series index 1 gets two extra codes and any other index, or none, gets one. This
+            // The iQ-F series gets two extra codes and any other index, or none, gets one. This
             // matches the series change handler below.
-            if (cbPlcSeries.SelectedIndex != 1)
+            if (cbPlcSeries.SelectedIndex != (int)OBVEVEL_PLC_SERIES.OBVEVEL_SERIES_iQF)
             {
                 cbxComDataCode.Items.Add(resources.GetString("cbxComDataCode.Items1"));
             }
@@ -612,7 +612,7 @@ namespace BradeVel.Drivers.OBVEVEL
                 cbxComDataCode.Items.RemoveAt(2);
             }
             cbxComDataCode.Items.RemoveAt(1);
-            if (cbPlcSeries.SelectedIndex == 1) {
+            if (cbPlcSeries.SelectedIndex == (int)OBVEVEL_PLC_SERIES.OBVEVEL_SERIES_iQF) {
                 cbxComDataCode.Items.Add(resources.GetString("cbxComDataCode.Items2"));
                 cbxComDataCode.Items.Add(resources.GetString("cbxComDataCode.Items3"));
             } else {
