@@ -437,8 +437,7 @@ namespace BradeVel.Drivers.OBVEVEL.TagData
         {
             for (int i = 0; i < PreDefinedStuctureNames.Length; i++)
             {
-                BaseClasses.EditDriver.TagData.TagDataType DataType = null;
-                DataType = NewTagDataTypeHelper();
+                BaseClasses.EditDriver.TagData.TagDataType DataType = NewTagDataTypeHelper();
                 DataType.Name = PreDefinedStuctureNames[i];
 
                 // Any built-in name starting with "STRING" is set up as a string sized from its
@@ -536,6 +535,6 @@ namespace BradeVel.Drivers.OBVEVEL.TagData
         /// <summary>
         /// New TagFile Object 
         /// </summary>
-        public override BaseClasses.EditDriver.TagData.TagFile NewTagFileHelper() { return new OBVEVEL_TagFile((_UseUnicode)); }
+        public override BaseClasses.EditDriver.TagData.TagFile NewTagFileHelper() { return new OBVEVEL_TagFile(_UseUnicode); }
     }
 }

@@ -115,7 +115,7 @@ namespace BradeVel.Drivers.OBVEVEL.TagData.Control.DataTypes
             if (type.Type == (uint)TagDataType.TypeID.ID_ARRAY)
             {
                 // An array is followed through its base type name.
-                return ContainsStructure((TagFile.GetDataType((type.SubInfo as ArrayInfo).BaseTypeName)));
+                return ContainsStructure(TagFile.GetDataType((type.SubInfo as ArrayInfo).BaseTypeName));
             }
 
             else if (type.Type == (uint)DataTypesEnum.USER_DEFINED)

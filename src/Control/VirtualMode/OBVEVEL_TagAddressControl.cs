@@ -126,10 +126,7 @@ namespace BradeVel.Drivers.OBVEVEL.TagData.Control.VirtualMode
             // The column title comes from the assembly's TagDataString resources, so it follows
             // the UI culture.
             System.Resources.ResourceManager TagFileString = new System.Resources.ResourceManager("BradeVel.Drivers.OBVEVEL.TagData.TagDataString", System.Reflection.Assembly.GetExecutingAssembly());
-            string label;
-            label = TagFileString.GetString("TAG_ADDRESS_COLUMN_LABEL");
-
-            return label;
+            return TagFileString.GetString("TAG_ADDRESS_COLUMN_LABEL");
         }
     }
 }

@@ -498,8 +498,6 @@ namespace BradeVel.Drivers.OBVEVEL
         }
 
         private bool PasswordValidation() {
-            bool ret = true;
-
             // Too short or too long
             if ( tbPassword.TextLength < 6 || tbPassword.TextLength > 32 ) {
                 return false;
@@ -511,7 +509,7 @@ namespace BradeVel.Drivers.OBVEVEL
                 return false;
             }
 
-            return ret;
+            return true;
         }
 
         public override bool EventLeaveSpin(object sender)
