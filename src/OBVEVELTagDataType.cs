@@ -138,7 +138,7 @@ namespace BradeVel.Drivers.OBVEVEL.TagData
 
             // Member names seen so far, used to catch duplicates; the comparison is exact and
             // case-sensitive.
-            ArrayList List = new ArrayList();
+            ArrayList NameList = new ArrayList();
             foreach (BaseClasses.EditDriver.TagData.TagInfo info in MemberList)
             {
                 // A bad name is reported before a duplicate, so a member that is both gets code 29
@@ -152,13 +152,13 @@ namespace BradeVel.Drivers.OBVEVEL.TagData
 
                 // The second member with a repeated name is the one reported, and checking stops
                 // at the first error.
-                if (List.Contains(info.Name))
+                if (NameList.Contains(info.Name))
                 {
                     error_member = info;
                     ret = 28;
                     break;
                 }
-                List.Add(info.Name);
+                NameList.Add(info.Name);
             }
             return ret;
         }

@@ -436,13 +436,13 @@ namespace BradeVel.Drivers.OBVEVEL
             if( bSave ) {
                //For output of TAG parameter
                //Set the value of the MonitorTimer.
-               ushort localVal = 16;
+               ushort monitorTimer = 16;
                // The monitor timer written for the tag output is 16 for every series except iQF,
                // which gets 0.
                if (cbPlcSeries.SelectedIndex == (int) OBVEVEL_PLC_SERIES.OBVEVEL_SERIES_iQF) {
-                  localVal = 0;
+                  monitorTimer = 0;
                }
-               m_api[String.Format("[node],{0}", "MonitorTimer")] = localVal.ToString();
+               m_api[String.Format("[node],{0}", "MonitorTimer")] = monitorTimer.ToString();
             }
             DDX_Text(bSave, ipControl, String.Format("[node],{0}", "ipaddress"));
             DDX_Text(bSave, udDestPortNo, String.Format("[node],{0}", "portno"));
@@ -522,16 +522,16 @@ namespace BradeVel.Drivers.OBVEVEL
                 && m_Event[sender] != null) {
 
                 bool bHaveError = false;
-                Control cc = sender as Control;
+                Control spin = sender as Control;
                 decimal newValue = 0;
                 try {
                     // Text that will not parse is reported as a range error, and the stored value
                     // is restored.
-                    newValue = Decimal.Parse(cc.Text);
+                    newValue = Decimal.Parse(spin.Text);
                 } catch {
                     bHaveError = true;
                 }
-                return CheckRange(cc, newValue, bHaveError);
+                return CheckRange(spin, newValue, bHaveError);
             } else {
                 return base.EventLeaveSpin (sender);
             }
